@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum EaseType {
+	None,
+	In,
+	Out,
+	InOut,
+}
