@@ -102,7 +102,7 @@ public virtual void Update()
 	{
 	menu_sound.Play();
 	if(!Social.localUser.authenticated) 
-	Social.localUser.Authenticate(success => {if(success){Social.ShowLeaderboardUI();}});
+	Social.localUser.Authenticate(ShowLeaderboard);
 	else Social.ShowLeaderboardUI();
 	}
 	else
@@ -110,7 +110,7 @@ public virtual void Update()
 	{
 	menu_sound.Play();
 	if(!Social.localUser.authenticated) 
-	Social.localUser.Authenticate(success => {if(success){Social.ShowAchievementsUI();}});
+	Social.localUser.Authenticate(ShowAchievements);
 	else Social.ShowAchievementsUI();
 	}
 	else

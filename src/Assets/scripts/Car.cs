@@ -208,6 +208,8 @@ public class Car : MonoBehaviour
 
         rigidbody_vel = (transform.position - rigidbody_pos) / Time.deltaTime;
         rigidbody_pos = transform.position;
+
+        Check_If_Car_Is_Flipped();
 	}
 
 	public virtual void 	FixedUpdate ()

@@ -239,10 +239,7 @@ public partial class menus : MonoBehaviour {
 		
 		
 		if(!PlayerPrefs.HasKey("Authenticated")) {
-			Social.localUser.Authenticate(success => {
-				if(success) PlayerPrefs.SetInt("Authenticated", 1);
-				else PlayerPrefs.SetInt("Authenticated", 0);
-			});
+			Social.localUser.Authenticate(SaveAuthState);
 		}
 		else {
 			int temp = PlayerPrefs.GetInt("Authenticated");

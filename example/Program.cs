@@ -1,0 +1,116 @@
+// Tempest Racer on the engine stand-in: starts at level 0 (splash), runs frames from typed commands,
+// one a line, and after each prints what is on the screen. Commands:
+//   frames N | click X Y | drag X1 Y X2 | key NAME | pad up|down|left|right|a|b
+//   in level 2: throttle V | steer V | handbrake 0|1
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+static class Program
+{
+	static int level, frame;
+
+	static void Main()
+	{
+		Levels.Build(0);
+		Show();
+		string line;
+		while ((line = Console.ReadLine()) != null) {
+			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0) continue;
+			Console.WriteLine("> " + line.Trim());
+			try { Command(w); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("usage: frames N | click X Y | drag X1 Y X2 | key NAME | pad up|down|left|right|a|b | throttle V | steer V | handbrake 0|1"); }
+			Show();
+		}
+	}
+
+	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) {
+			Engine.Frame();
+			frame++;
+			if (Application.loadedLevel != level) {
+				level = Application.loadedLevel;
+				Engine.Unload();
+				Levels.Build(level);
+			}
+		}
+	}
+
+	static void Command(string[] w)
+	{
+		Car car = level == 2 ? PlayerCar() : null;
+		switch (w[0]) {
+		case "frames": Frames(int.Parse(w[1])); break;
+		case "click":
+			Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0);
+			Input.SetMouseButton(0, true); Frames(1);
+			Input.SetMouseButton(0, false); Frames(1);
+			break;
+		case "drag":
+			float x = F(w[1]), y = F(w[2]), to = F(w[3]);
+			Input.mousePosition = new Vector3(x, y, 0);
+			Input.SetMouseButton(0, true); Frames(1);
+			for (int steps = (int)Math.Ceiling(Math.Abs(to - x) / 4), i = 1; i <= steps; i++) {
+				Input.mousePosition = new Vector3(x + (to - x) * i / steps, y, 0);
+				Frames(1);
+			}
+			Input.SetMouseButton(0, false); Frames(1);
+			break;
+		case "key": Press((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
+		case "pad":
+			if (Input.joystickNames.Length == 0) { Input.joystickNames = new[] { "Game pad" }; Frames(1); }
+			Press(w[1] == "up" ? KeyCode.UpArrow : w[1] == "down" ? KeyCode.DownArrow : w[1] == "left" ? KeyCode.LeftArrow
+				: w[1] == "right" ? KeyCode.RightArrow : w[1] == "a" ? KeyCode.JoystickButton0 : w[1] == "b" ? KeyCode.JoystickButton1 : throw new FormatException());
+			break;
+		case "throttle" when car != null: car.throttle = F(w[1]); break;
+		case "steer" when car != null: car.steer = F(w[1]); break;
+		case "handbrake" when car != null: car.handbrake = w[1] == "1"; break;
+		default: throw new FormatException();
+		}
+	}
+
+	static void Press(KeyCode key)
+	{
+		Input.SetKey(key, true); Frames(1);
+		Input.SetKey(key, false); Frames(1);
+	}
+
+	static void Show()
+	{
+		Console.WriteLine($"== level {level}, frame {frame} ==");
+		foreach (Behaviour b in UnityEngine.Object.FindObjectsOfType(typeof(Behaviour)).Cast<Behaviour>().Where(b => b.enabled)) {
+			Vector3 p = b.transform.position;
+			string at = $"at ({Screen.width * p.x:0}, {Screen.height * p.y:0})";
+			if (b is GUITexture t) Console.WriteLine($"  {b.name}: texture \"{t.texture?.name}\" {at}");
+			if (b is GUIText s) Console.WriteLine($"  {b.name}: text \"{s.text}\" {at}");
+		}
+		foreach (string d in GUI.Drawn) Console.WriteLine("  GUI " + d);
+		if (level == 2) ShowRace();
+		foreach (string o in Engine.Outside) Console.WriteLine("  outside: " + o);
+		Engine.Outside.Clear();
+	}
+
+	static Car PlayerCar() => UnityEngine.Object.FindObjectsOfType(typeof(Car)).Cast<Car>().FirstOrDefault(c => c.PlayerCar);
+	static string OnOff(bool on) => on ? "on" : "off";
+
+	static void ShowRace()
+	{
+		Car car = PlayerCar();
+		if (car == null || car.pDust == null) return;
+		Console.WriteLine($"  {car.name}: {car.kmh} km/h, surface {car.surf_i}, throttle {car.throttle}, steer {car.steer}, handbrake {OnOff(car.handbrake)}");
+		foreach (WheelCollider w in car.GetComponentsInChildren(typeof(WheelCollider)))
+			Console.WriteLine($"    {w.name}: motor torque {w.motorTorque:0.#}, brake torque {w.brakeTorque:0.#}, steer angle {w.steerAngle:0.#}");
+		Console.WriteLine($"    brake light {OnOff(car.brakelight.GetComponent<MeshRenderer>().enabled)}, dust {OnOff(car.pDust.enableEmission)}, smoke {OnOff(car.pSmoke.enableEmission)}, shadow {OnOff(car.shadow_show)}");
+		foreach (AudioSource a in car.GetComponentsInChildren(typeof(AudioSource)))
+			Console.WriteLine($"    sound {a.clip?.name}: pitch {a.pitch:0.00}, volume {a.volume:0.00}{(a.isPlaying ? "" : " (not playing)")}");
+		foreach (SeaScroller sea in UnityEngine.Object.FindObjectsOfType(typeof(SeaScroller)))
+			Console.WriteLine($"  {sea.name}: texture offset {sea.renderer.material.mainTextureOffset}, detail offset {sea.renderer.material.GetTextureOffset("_Detail")}");
+		foreach (waterfall fall in UnityEngine.Object.FindObjectsOfType(typeof(waterfall)))
+			Console.WriteLine($"  {fall.name}: texture offset {fall.renderer.material.mainTextureOffset}");
+	}
+}
