@@ -97,7 +97,7 @@ public static class Levels
 		m.control_tex = Texs("control picture", 7);
 		m.camera_menu = Texs("camera mode", 3);
 		m.camera_tex = Texs("camera picture", 3);
-		m.option_menu = new Texture[] { Tex("controls tab"), Tex("camera tab"), Tex("sound tab") };
+		m.option_menu = new Texture[] { Tex("tabs Controls|Camera|Sound, Controls on"), Tex("tabs Controls|Camera|Sound, Camera on"), Tex("tabs Controls|Camera|Sound, Sound on") };
 		m.setup_speed = Texs("speed", 4);
 		m.race_type = new Texture[] { Tex("time attack"), Tex("race") };
 		m.left_butt_tex = new Texture[] { Tex("left"), Tex("left pressed") };
@@ -113,7 +113,6 @@ public static class Levels
 		m.track_butt = Butts("track_butt", false, "Track,Back,Race,Setup,Left,Right,Track picture,Laps,Laps label,Laps icon", 7);
 		m.setup_butt = Butts("setup_butt", false, "Setup,Back,Race,Laps,Opponents,Own speed,Their speed,Laps row,Own speed row,Opponents row,Their speed row", 3, 4);
 		m.setup_buttB = Butts("setup_buttB", false, "Laps -,Laps +,Own speed -,Own speed +,Opponents -,Opponents +,Their speed -,Their speed +");
-		m.options_tab = Butts("options_tab", false, "Controls,Camera,Sound");
 		m.options_buttA = Butts("options_buttA", false, "Options,Back,Camera mode,Control left,Control right,Control mode,Control picture,Auto accelerate,Hide controls,Auto label,Hide label");
 		m.options_buttB = Butts("options_buttB", false, "Options,Back,Camera mode,Camera left,Camera right,Camera picture");
 		m.options_buttC = Butts("options_buttC", false, "Options,Back,Slider,SFX,Music,IGM,RPM,IGM label,Volume labels,RPM label");
@@ -127,23 +126,46 @@ public static class Levels
 		m.unlockcar_butt = Butts("unlockcar_butt", false, "New car,OK,Unlocked,Car");
 		m.unlocktrk_butt = Butts("unlocktrk_butt", false, "New track,OK,Unlocked,Track");
 		m.rate_butt = Butts("rate_butt", false, "Rate the game?,Rate,Later");
-		// the sliders and the sliding track picture have rows of their own
+		// one object in several arrays: the options header and Back, the track picture, laps and laps icon
+		Share(m.options_buttA, m.options_buttB, 0, 0);
+		Share(m.options_buttA, m.options_buttC, 0, 0);
+		Share(m.options_buttA, m.options_buttB, 1, 1);
+		Share(m.options_buttA, m.options_buttC, 1, 1);
+		Share(m.challenge_butt, m.track_butt, 6, 6);
+		Share(m.challenge_butt, m.track_butt, 9, 7);
+		Share(m.challenge_butt, m.track_butt, 14, 9);
+		// the options header is the three tabs; the sliders and the track picture have rows of their own
+		Place(m.options_buttA[0], 0.5f, 0.9f, 0.6f, 0.08f);
+		m.options_tab = new[] { Region("Controls tab", 0.3f), Region("Camera tab", 0.5f), Region("Sound tab", 0.7f) };
 		Place(m.options_buttC[2], 0.5f, 0.16f, 0.52f, 0.02f);
 		Place(m.options_buttC[3], 0.5f, 0.16f, 0.045f, 0.06f);
 		Place(m.options_buttC[4], 0.5f, 0.08f, 0.045f, 0.06f);
 		Place(m.tilt_butt[1], 0.5f, 0.16f, 0.52f, 0.02f);
 		Place(m.tilt_butt[2], 0.5f, 0.16f, 0.045f, 0.06f);
 		Place(m.track_butt[6], 0.501f, 0.51f, 0.4f, 0.3f);
-		m.car_drag = new GameObject("car drag area").transform;
-		Place(m.car_drag, 0.5f, 0.12f, 0.6f, 0.2f);
-		m.car_drag.localEulerAngles = new Vector3(1, 1, 0);
-		m.null_butt = new GameObject("null button").transform;
+		m.car_drag = Region("car drag area", 0.5f, 0.12f, 0.6f, 0.2f);
+		m.null_butt = Region("null button", -1, -1, 0, 0);
 		var dot = Butt("select_dot", false, true, 0, 0, 0.02f, 0.03f);
 		dot.GetComponent<GUITexture>().texture = m.dot_tex[0];
 		dot.gameObject.SetActive(false);
 		m.select_dot = dot;
 		cam.SetActive(true);
 		return m;
+	}
+
+	static void Share(Transform[] from, Transform[] to, int i, int j)
+	{
+		UnityEngine.Object.Destroy(to[j].gameObject);
+		to[j] = from[i];
+	}
+
+	// a place that takes clicks and shows nothing
+	static Transform Region(string name, float x, float y = 0.9f, float w = 0.2f, float h = 0.08f)
+	{
+		var t = new GameObject(name).transform;
+		Place(t, x, y, w, h);
+		t.localEulerAngles = new Vector3(1, 1, 0);
+		return t;
 	}
 
 	static void Place(Transform butt, float x, float y, float w, float h)

@@ -83,17 +83,21 @@ static class Program
 	static void Show()
 	{
 		Console.WriteLine($"== level {level}, frame {frame} ==");
-		foreach (Behaviour b in UnityEngine.Object.FindObjectsOfType(typeof(Behaviour)).Cast<Behaviour>().Where(b => b.enabled)) {
-			Vector3 p = b.transform.position;
-			string at = $"at ({Screen.width * p.x:0}, {Screen.height * p.y:0})";
-			if (b is GUITexture t) Console.WriteLine($"  {b.name}: texture \"{t.texture?.name}\" {at}");
-			if (b is GUIText s) Console.WriteLine($"  {b.name}: text \"{s.text}\" {at}");
+		var shown = UnityEngine.Object.FindObjectsOfType(typeof(Behaviour)).Cast<Behaviour>()
+			.Where(b => b.enabled && (b is GUITexture || b is GUIText)).ToList();
+		for (int i = 0, j; i < shown.Count; i = j + 1) {
+			for (j = i; j + 1 < shown.Count && shown[j + 1].name == shown[i].name; j++) { }
+			string at = At(shown[i]) + (j > i ? " to " + At(shown[j]) : "");
+			string what = string.Join(", ", shown.Skip(i).Take(j - i + 1).Select(b => b is GUITexture t ? $"texture \"{t.texture?.name}\"" : $"text \"{((GUIText)b).text}\""));
+			Console.WriteLine($"  {shown[i].name}{(j > i ? " x" + (j - i + 1) : "")} {at}: {what}");
 		}
 		foreach (string d in GUI.Drawn) Console.WriteLine("  GUI " + d);
 		if (level == 2) ShowRace();
 		foreach (string o in Engine.Outside) Console.WriteLine("  outside: " + o);
 		Engine.Outside.Clear();
 	}
+
+	static string At(Component c) => $"at ({Screen.width * c.transform.position.x:0}, {Screen.height * c.transform.position.y:0})";
 
 	static Car PlayerCar() => UnityEngine.Object.FindObjectsOfType(typeof(Car)).Cast<Car>().FirstOrDefault(c => c.PlayerCar);
 	static string OnOff(bool on) => on ? "on" : "off";

@@ -37,5 +37,20 @@ static class Game
 		Input.SetKey(key, false); Frames(1);
 	}
 
+	public static bool Shown(Transform butt) =>
+		butt.GetComponent<GUITexture>() is GUITexture t ? t.enabled : butt.GetComponent<GUIText>().enabled;
+
+	public static string Tex(Transform butt) => butt.GetComponent<GUITexture>().texture.name;
+
+	public static string Text(Transform butt) => butt.GetComponent<GUIText>().text;
+
+	// the menus level, after its first frame (Start)
+	public static menus Menus()
+	{
+		menus m = Levels.Menus();
+		Frames(1);
+		return m;
+	}
+
 	public static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(o);
 }
