@@ -111,8 +111,7 @@ public static class Levels
 		m.challenge_butt = Butts("challenge_butt", false, "Cup,Back,Start,Level,Left,Right,Track,Car,Locked,Laps,Race type,Progress,Percent,Passed stamp,Laps icon", 3, 9, 11);
 		m.car_butt = Butts("car_butt", false, "Car,Back,Next,Left,Right");
 		m.track_butt = Butts("track_butt", false, "Track,Back,Race,Setup,Left,Right,Track picture,Laps,Laps label,Laps icon", 7);
-		m.setup_butt = Butts("setup_butt", false, "Setup,Back,Race,Laps,Opponents,Own speed,Their speed,Laps row,Own speed row,Opponents row,Their speed row", 3, 4);
-		m.setup_buttB = Butts("setup_buttB", false, "Laps -,Laps +,Own speed -,Own speed +,Opponents -,Opponents +,Their speed -,Their speed +");
+		m.setup_butt = Butts("setup_butt", false, "Setup,Back,Race,Laps,Opponents,Own speed,Their speed,Laps -/+,Own speed -/+,Opponents -/+,Their speed -/+", 3, 4);
 		m.options_buttA = Butts("options_buttA", false, "Options,Back,Camera mode,Control left,Control right,Control mode,Control picture,Auto accelerate,Hide controls,Auto label,Hide label");
 		m.options_buttB = Butts("options_buttB", false, "Options,Back,Camera mode,Camera left,Camera right,Camera picture");
 		m.options_buttC = Butts("options_buttC", false, "Options,Back,Slider,SFX,Music,IGM,RPM,IGM label,Volume labels,RPM label");
@@ -126,11 +125,12 @@ public static class Levels
 		m.unlockcar_butt = Butts("unlockcar_butt", false, "New car,OK,Unlocked,Car");
 		m.unlocktrk_butt = Butts("unlocktrk_butt", false, "New track,OK,Unlocked,Track");
 		m.rate_butt = Butts("rate_butt", false, "Rate the game?,Rate,Later");
-		// one object in several arrays: the options header and Back, the track picture, laps and laps icon
+		// one object in several arrays: the options header, Back and camera mode, the track picture, laps and laps icon
 		Share(m.options_buttA, m.options_buttB, 0, 0);
 		Share(m.options_buttA, m.options_buttC, 0, 0);
 		Share(m.options_buttA, m.options_buttB, 1, 1);
 		Share(m.options_buttA, m.options_buttC, 1, 1);
+		Share(m.options_buttA, m.options_buttB, 2, 2);
 		Share(m.challenge_butt, m.track_butt, 6, 6);
 		Share(m.challenge_butt, m.track_butt, 9, 7);
 		Share(m.challenge_butt, m.track_butt, 14, 9);
@@ -143,6 +143,13 @@ public static class Levels
 		Place(m.tilt_butt[1], 0.5f, 0.16f, 0.52f, 0.02f);
 		Place(m.tilt_butt[2], 0.5f, 0.16f, 0.045f, 0.06f);
 		Place(m.track_butt[6], 0.501f, 0.51f, 0.4f, 0.3f);
+		// the setup rows: their - and + are places at the rows' ends
+		m.setup_buttB = new Transform[8];
+		for (int r = 0; r < 4; r++) {
+			Place(m.setup_butt[7 + r], 0.5f, 0.6f - 0.1f * r, 0.4f, 0.08f);
+			m.setup_buttB[2 * r] = Region(m.setup_butt[7 + r].name + " -", 0.35f, 0.6f - 0.1f * r, 0.08f, 0.08f);
+			m.setup_buttB[2 * r + 1] = Region(m.setup_butt[7 + r].name + " +", 0.65f, 0.6f - 0.1f * r, 0.08f, 0.08f);
+		}
 		m.car_drag = Region("car drag area", 0.5f, 0.12f, 0.6f, 0.2f);
 		m.null_butt = Region("null button", -1, -1, 0, 0);
 		var dot = Butt("select_dot", false, true, 0, 0, 0.02f, 0.03f);

@@ -66,6 +66,7 @@ static class Program
 			if (Input.joystickNames.Length == 0) { Input.joystickNames = new[] { "Game pad" }; Frames(1); }
 			Press(w[1] == "up" ? KeyCode.UpArrow : w[1] == "down" ? KeyCode.DownArrow : w[1] == "left" ? KeyCode.LeftArrow
 				: w[1] == "right" ? KeyCode.RightArrow : w[1] == "a" ? KeyCode.JoystickButton0 : w[1] == "b" ? KeyCode.JoystickButton1 : throw new FormatException());
+			Frames(1);	// the menus take the next press only after a frame with none held
 			break;
 		case "throttle" when car != null: car.throttle = F(w[1]); break;
 		case "steer" when car != null: car.steer = F(w[1]); break;

@@ -37,6 +37,13 @@ static class Game
 		Input.SetKey(key, false); Frames(1);
 	}
 
+	// a game-pad button: the menus take the next press only after a frame with none held
+	public static void Pad(KeyCode key)
+	{
+		Key(key);
+		Frames(1);
+	}
+
 	public static bool Shown(Transform butt) =>
 		butt.GetComponent<GUITexture>() is GUITexture t ? t.enabled : butt.GetComponent<GUIText>().enabled;
 
