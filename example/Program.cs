@@ -90,8 +90,12 @@ static class Program
 			for (j = i; j + 1 < shown.Count && shown[j + 1].name == shown[i].name; j++) { }
 			string at = At(shown[i]) + (j > i ? " to " + At(shown[j]) : "");
 			string what = string.Join(", ", shown.Skip(i).Take(j - i + 1).Select(b => b is GUITexture t ? $"texture \"{t.texture?.name}\"" : $"text \"{((GUIText)b).text}\""));
+			// the game-pad focus: DpadControl draws the focused button 1.1 times its size
+			if (new[] { 0.396f, 0.099f, 0.0495f }.Any(x => Math.Abs(shown[i].transform.localScale.x - x) < 1e-4f)) what += " [focus]";
 			Console.WriteLine($"  {shown[i].name}{(j > i ? " x" + (j - i + 1) : "")} {at}: {what}");
 		}
+		foreach (Car c in UnityEngine.Object.FindObjectsOfType(typeof(Car)).Cast<Car>().Where(c => !c.PlayerCar))
+			Console.WriteLine($"  showroom {c.name}: turned to {c.transform.localEulerAngles.y:0} degrees");
 		foreach (string d in GUI.Drawn) Console.WriteLine("  GUI " + d);
 		if (level == 2) ShowRace();
 		foreach (string o in Engine.Outside) Console.WriteLine("  outside: " + o);

@@ -28,25 +28,23 @@ public class PlayGamesTests
 		Assert.Equal(new[] { "achievements shown" }, Engine.Outside);
 	}
 
-	[Fact]
-	public void ProgressIsReportedForTheAchievementsThatTheProgressEarns()
+	static string[] ReportedWhenSignedIn(int passed, int passedII)
 	{
 		Game.Fresh();
 		PlayerPrefs.SetInt("Authenticated", 1);
-		PlayerPrefs.SetInt("ChallengePassed", 15);
-		PlayerPrefs.SetInt("ChallengePassedII", 5);
+		PlayerPrefs.SetInt("ChallengePassed", passed);
+		PlayerPrefs.SetInt("ChallengePassedII", passedII);
 		Social.localUser.authenticated = true;
 		Game.Menus();
-		string[] reported = Engine.Outside.Where(o => o.StartsWith("progress reported: ")).Select(o => o.Substring(19)).ToArray();
-		Assert.Equal(new[] { "ACHIEVEMENT_ID_0 100", "ACHIEVEMENT_ID_1 100", "ACHIEVEMENT_ID_2 100", "ACHIEVEMENT_ID_7 100" }, reported);
+		return Engine.Outside.Where(o => o.StartsWith("progress reported: ")).Select(o => o.Substring(19)).ToArray();
+	}
 
-		Game.Fresh();
-		PlayerPrefs.SetInt("Authenticated", 1);
-		PlayerPrefs.SetInt("ChallengePassed", 30);
-		PlayerPrefs.SetInt("ChallengePassedII", 35);
-		Social.localUser.authenticated = true;
-		Game.Menus();
-		Assert.Equal(9, Engine.Outside.Count(o => o.StartsWith("progress reported: ")));
+	[Fact]
+	public void ProgressIsReportedForTheAchievementsThatTheProgressEarns()
+	{
+		Assert.Equal(new[] { "ACHIEVEMENT_ID_0 100", "ACHIEVEMENT_ID_1 100", "ACHIEVEMENT_ID_2 100", "ACHIEVEMENT_ID_7 100" }, ReportedWhenSignedIn(15, 5));
+		Assert.Equal(9, ReportedWhenSignedIn(30, 35).Length);
+		Assert.Empty(ReportedWhenSignedIn(0, 0));
 	}
 
 	[Fact]
