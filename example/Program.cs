@@ -22,7 +22,7 @@ static class Program
 			Console.WriteLine("> " + line.Trim());
 			try { Command(w); }
 			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("usage: frames N | click X Y | drag X1 Y X2 | key NAME | pad up|down|left|right|a|b | throttle V | steer V | handbrake 0|1"); }
-			Show();
+			if (!Show()) return;	// the game quit
 		}
 	}
 
@@ -81,7 +81,7 @@ static class Program
 		Input.SetKey(key, false); Frames(1);
 	}
 
-	static void Show()
+	static bool Show()
 	{
 		Console.WriteLine($"== level {level}, frame {frame} ==");
 		var shown = UnityEngine.Object.FindObjectsOfType(typeof(Behaviour)).Cast<Behaviour>()
@@ -99,7 +99,9 @@ static class Program
 		foreach (string d in GUI.Drawn) Console.WriteLine("  GUI " + d);
 		if (level == 2) ShowRace();
 		foreach (string o in Engine.Outside) Console.WriteLine("  outside: " + o);
+		bool running = !Engine.Outside.Contains("quit");
 		Engine.Outside.Clear();
+		return running;
 	}
 
 	static string At(Component c) => $"at ({Screen.width * c.transform.position.x:0}, {Screen.height * c.transform.position.y:0})";

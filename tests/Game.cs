@@ -7,12 +7,15 @@ using UnityEngine;
 
 static class Game
 {
+	static readonly string prefs = Path.Combine(Path.GetTempPath(), "tempest-racer-tests-" + Environment.ProcessId + ".txt");
+
 	public static void Fresh()
 	{
 		Engine.Unload();
 		Engine.Outside.Clear();
 		Input.Reset();
-		PlayerPrefs.Open(Path.Combine(Path.GetTempPath(), "tempest-racer-" + Guid.NewGuid() + ".txt"));
+		File.Delete(prefs);
+		PlayerPrefs.Open(prefs);
 		Social.localUser.authenticated = false;
 		PhoneStore.Licence.bought = false;
 		Application.loadedLevel = 0;

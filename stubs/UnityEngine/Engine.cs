@@ -60,7 +60,7 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		None = 0, Return = 13, Escape = 27,
+		Return = 13, Escape = 27,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
 		JoystickButton0 = 330, JoystickButton1 = 331,
 		Joystick1Button4 = 354, Joystick1Button5 = 355, Joystick1Button6 = 356, Joystick1Button7 = 357,

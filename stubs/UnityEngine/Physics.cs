@@ -71,7 +71,7 @@ namespace UnityEngine {
 	}
 
 	public struct JointSpring {
-		public float spring, damper, targetPosition;
+		public float spring, damper;
 	}
 
 	public struct WheelFrictionCurve {
@@ -80,7 +80,7 @@ namespace UnityEngine {
 
 	public struct WheelHit {
 		public Collider collider;
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float force, forwardSlip, sidewaysSlip;
 	}
 
@@ -95,7 +95,7 @@ namespace UnityEngine {
 			hit = default;
 			float reach = suspensionDistance + radius;
 			if (!Physics.Raycast(transform.TransformPoint(center), -transform.up, out RaycastHit ground, reach, -1)) return false;
-			hit = new WheelHit { collider = ground.collider, point = ground.point, normal = ground.normal, force = suspensionSpring.spring * (reach - ground.distance) };
+			hit = new WheelHit { collider = ground.collider, point = ground.point, force = suspensionSpring.spring * (reach - ground.distance) };
 			return true;
 		}
 	}
@@ -109,7 +109,7 @@ namespace UnityEngine {
 	}
 
 	public struct ContactPoint {
-		public Vector3 point, normal;
+		public Vector3 normal;
 	}
 
 	public class Collision {
