@@ -5,7 +5,8 @@ using UnityEngine;
 
 public static class Levels
 {
-	public const int Store = 7;	// the phone store: a trial build, its licence decides
+	public static int Store = 7;	// 7: the phone store's trial build, its licence decides; any other: that store's lite build
+	public static bool Moga;		// the Moga controller is connected (not on the phone)
 
 	public static void Build(int level)
 	{
@@ -63,12 +64,13 @@ public static class Levels
 		cell = 0;
 		var moga = new GameObject("MogaControllerManager");
 		moga.AddComponent<Moga_Input>();
-		moga.AddComponent<Moga_ControllerManager>();
+		moga.AddComponent<Moga_ControllerManager>().connected = Moga;
 		var cfg = new GameObject("config").AddComponent<config>();
 		cfg.Store = Store;
-		cfg.isTrial = true;
-		cfg.buy_link = "ms-windows-store:navigate?appid=tempest-racer";
-		cfg.rate_link = "ms-windows-store:review?appid=tempest-racer";
+		cfg.isTrial = Store == 7;
+		cfg.isLite = Store != 7;
+		cfg.buy_link = Store == 7 ? "ms-windows-store:navigate?appid=tempest-racer" : "store" + Store + "://buy/tempest-racer";
+		cfg.rate_link = Store == 7 ? "ms-windows-store:review?appid=tempest-racer" : "store" + Store + "://review/tempest-racer";
 		cfg.bundleVersion = "1.2.3";
 
 		var cam = new GameObject("Main Camera");
@@ -151,7 +153,7 @@ public static class Levels
 			m.setup_buttB[2 * r + 1] = Region(m.setup_butt[7 + r].name + " +", 0.65f, 0.6f - 0.1f * r, 0.08f, 0.08f);
 		}
 		m.car_drag = Region("car drag area", 0.5f, 0.12f, 0.6f, 0.2f);
-		m.null_butt = Region("null button", -1, -1, 0, 0);
+		m.null_butt = Butt("null_butt", false, false, -1, -1, 0, 0);	// off the screen; store 5 puts it in place of its missing buttons
 		var dot = Butt("select_dot", false, true, 0, 0, 0.02f, 0.03f);
 		dot.GetComponent<GUITexture>().texture = m.dot_tex[0];
 		dot.gameObject.SetActive(false);

@@ -1,7 +1,9 @@
-// Tempest Racer on the engine stand-in: starts at level 0 (splash), runs frames from typed commands,
-// one a line, and after each prints what is on the screen. Commands:
+// Tempest Racer on the engine stand-in: `-- [STORE] [moga]` starts one store's build (0-8, default 7, the
+// phone store's trial build; any other, that store's lite build; moga: the Moga controller is connected)
+// at level 0 (splash), runs frames from typed commands, one a line, and after each prints what is on the
+// screen. Commands:
 //   frames N | click X Y | drag X1 Y X2 | key NAME | pad up|down|left|right|a|b
-//   in level 2: throttle V | steer V | handbrake 0|1
+//   in level 2: throttle V | steer V (degrees) | handbrake 0|1 | stop 0|1
 using System;
 using System.Globalization;
 using System.Linq;
@@ -11,8 +13,15 @@ static class Program
 {
 	static int level, frame;
 
-	static void Main()
+	static void Main(string[] args)
 	{
+		int store = 7;
+		if (args.Length > 2 || args.Length > 0 && !int.TryParse(args[0], out store) || store < 0 || store > 8 || args.Length == 2 && (args[1] != "moga" || store == 7)) {
+			Console.WriteLine("usage: dotnet run --project example -- [STORE 0-8, default 7] [moga, not on store 7]");
+			return;
+		}
+		Levels.Store = store;
+		Levels.Moga = args.Length == 2;
 		Levels.Build(0);
 		Show();
 		string line;
@@ -21,7 +30,7 @@ static class Program
 			if (w.Length == 0) continue;
 			Console.WriteLine("> " + line.Trim());
 			try { Command(w); }
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine("usage: frames N | click X Y | drag X1 Y X2 | key NAME | pad up|down|left|right|a|b | throttle V | steer V | handbrake 0|1"); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine("usage: frames N | click X Y | drag X1 Y X2 | key NAME | pad up|down|left|right|a|b | throttle V | steer V | handbrake 0|1 | stop 0|1"); }
 			if (!Show()) return;	// the game quit
 		}
 	}
@@ -62,15 +71,18 @@ static class Program
 			Input.SetMouseButton(0, false); Frames(1);
 			break;
 		case "key": Press((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
+		case "pad" when Levels.Store == 7: Console.WriteLine("  the phone build has no game pad"); break;
 		case "pad":
-			if (Input.joystickNames.Length == 0) { Input.joystickNames = new[] { "Game pad" }; Frames(1); }
-			Press(w[1] == "up" ? KeyCode.UpArrow : w[1] == "down" ? KeyCode.DownArrow : w[1] == "left" ? KeyCode.LeftArrow
-				: w[1] == "right" ? KeyCode.RightArrow : w[1] == "a" ? KeyCode.JoystickButton0 : w[1] == "b" ? KeyCode.JoystickButton1 : throw new FormatException());
+			int b = Array.IndexOf(new[] { "up", "down", "left", "right", "a", "b" }, w[1]);
+			if (!Levels.Moga && Input.joystickNames.Length == 0) { Input.joystickNames = new[] { "Game pad" }; Frames(1); }
+			Press(Levels.Moga ? new[] { KeyCode.Joystick1Button6, KeyCode.Joystick1Button7, KeyCode.Joystick1Button4, KeyCode.Joystick1Button5, KeyCode.Joystick1Button14, KeyCode.Joystick1Button13 }[b]
+				: new[] { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.JoystickButton0, KeyCode.JoystickButton1 }[b]);
 			Frames(1);	// the menus take the next press only after a frame with none held
 			break;
 		case "throttle" when car != null: car.throttle = F(w[1]); break;
 		case "steer" when car != null: car.steer = F(w[1]); break;
 		case "handbrake" when car != null: car.handbrake = w[1] == "1"; break;
+		case "stop" when car != null: car.stop = w[1] == "1"; break;
 		default: throw new FormatException();
 		}
 	}
@@ -85,7 +97,7 @@ static class Program
 	{
 		Console.WriteLine($"== level {level}, frame {frame} ==");
 		var shown = UnityEngine.Object.FindObjectsOfType(typeof(Behaviour)).Cast<Behaviour>()
-			.Where(b => b.enabled && (b is GUITexture || b is GUIText)).ToList();
+			.Where(b => b.enabled && (b is GUITexture || b is GUIText) && b.transform.position.x >= 0).ToList();
 		for (int i = 0, j; i < shown.Count; i = j + 1) {
 			for (j = i; j + 1 < shown.Count && shown[j + 1].name == shown[i].name; j++) { }
 			string at = At(shown[i]) + (j > i ? " to " + At(shown[j]) : "");
@@ -113,7 +125,7 @@ static class Program
 	{
 		Car car = PlayerCar();
 		if (car == null || car.pDust == null) return;
-		Console.WriteLine($"  {car.name}: {car.kmh} km/h, surface {car.surf_i}, throttle {car.throttle}, steer {car.steer}, handbrake {OnOff(car.handbrake)}");
+		Console.WriteLine($"  {car.name}: {car.kmh} km/h, surface {car.surf_i}, throttle {car.throttle}, steer {car.steer}, handbrake {OnOff(car.handbrake)}, stop {OnOff(car.stop)}");
 		foreach (WheelCollider w in car.GetComponentsInChildren(typeof(WheelCollider)))
 			Console.WriteLine($"    {w.name}: motor torque {w.motorTorque:0.#}, brake torque {w.brakeTorque:0.#}, steer angle {w.steerAngle:0.#}");
 		Console.WriteLine($"    brake light {OnOff(car.brakelight.GetComponent<MeshRenderer>().enabled)}, dust {OnOff(car.pDust.enableEmission)}, smoke {OnOff(car.pSmoke.enableEmission)}, shadow {OnOff(car.shadow_show)}");

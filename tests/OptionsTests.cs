@@ -3,7 +3,7 @@ using Xunit;
 
 public class OptionsTests
 {
-	static menus Options(int store = Levels.Store)
+	static menus Options(int store = 7)
 	{
 		Game.Fresh();
 		menus m = Levels.Menus();
