@@ -105,6 +105,20 @@ public class CarTests
 	}
 
 	[Fact]
+	public void SlidingOnTarmacSmokesAndRaisesTheSlideSound()
+	{
+		Car car = Race();
+		foreach (WheelCollider w in Wheels(car)) w.sidewaysSlip = -7;
+		Game.Frames(1);
+		Assert.False(car.pSmoke.enableEmission);
+		foreach (WheelCollider w in Wheels(car)) w.sidewaysSlip = -9;
+		Game.Frames(1);
+		Assert.True(car.pSmoke.enableEmission);
+		Assert.False(car.pDust.enableEmission);
+		Assert.Equal(0.9f * 0.9f, Sound(car, "tarmac slide").volume, 3);
+	}
+
+	[Fact]
 	public void GripFollowsTheSurface()
 	{
 		Car car = Race();

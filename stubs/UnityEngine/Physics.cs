@@ -89,13 +89,13 @@ namespace UnityEngine {
 		public float radius = 0.5f, suspensionDistance = 0.3f;
 		public JointSpring suspensionSpring;
 		public WheelFrictionCurve forwardFriction, sidewaysFriction;
-		public float motorTorque, brakeTorque, steerAngle, rpm;
+		public float motorTorque, brakeTorque, steerAngle, rpm, forwardSlip, sidewaysSlip;
 
 		public bool GetGroundHit(out WheelHit hit) {
 			hit = default;
 			float reach = suspensionDistance + radius;
 			if (!Physics.Raycast(transform.TransformPoint(center), -transform.up, out RaycastHit ground, reach, -1)) return false;
-			hit = new WheelHit { collider = ground.collider, point = ground.point, force = suspensionSpring.spring * (reach - ground.distance) };
+			hit = new WheelHit { collider = ground.collider, point = ground.point, force = suspensionSpring.spring * (reach - ground.distance), forwardSlip = forwardSlip, sidewaysSlip = sidewaysSlip };
 			return true;
 		}
 	}
