@@ -83,7 +83,7 @@ public static class Levels
 		m.single_level = new Challenge { car_id = new int[4], car_speed = new float[4], car_grid = new int[4] };
 		m.Cars = Enumerable.Range(0, 10).Select(i => CarObject("car " + i, i % 3)).ToArray();
 		m.cars_unlock = new[] { 0, 3, 8, 12, 103, 18, 24, 110, 29, 120 };
-		m.tracks_unlock = new[] { 0, 4, 10, 16, 105, 22, 115, 125 };
+		m.tracks_unlock = new[] { 0, 4, 10, 16, 105, 110, 115, 125 };
 		m.menu_sound = Sound(cam, "menu sound");
 		m.pos_sound = Sound(cam, "positive sound");
 		m.neg_sound = Sound(cam, "negative sound");

@@ -105,9 +105,11 @@ public class OptionsTests
 		Assert.True(Game.Shown(m.gamepadset_butt[0]));
 		Game.Key(KeyCode.Return);
 		Assert.False(Game.Shown(m.gamepadset_butt[0]));
+		// steer left from the stick pushed left: the same code as the default steer left (-1), a push to the minus side
 		Game.Click(m.gamepad_butt[1]);
-		Input.SetAxis("Horizontal", 0.9f);
+		Input.SetAxis("Horizontal", -0.9f);
 		Game.Frames(1);
+		Assert.False(Game.Shown(m.gamepadset_butt[0]));
 		Input.SetAxis("Horizontal", 0);
 		Game.Click(m.gamepad_butt[0]);
 		Game.Click(m.options_buttA[1]);
@@ -116,7 +118,7 @@ public class OptionsTests
 		Game.Click(m.main_butt[2]);
 		Game.Click(m.options_buttA[5]);
 		Game.Click(m.gamepad_butt[2]);
-		Input.SetAxis("Axis3", -0.9f);
+		Input.SetAxis("Axis3", 0.9f);
 		Game.Frames(1);
 		Game.Click(m.gamepad_butt[0]);
 		Game.Click(m.options_buttA[1]);

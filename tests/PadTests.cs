@@ -42,6 +42,26 @@ public class PadTests
 	}
 
 	[Fact]
+	public void OnStore5UpFromOptionsBackSkipsTheHiddenControlModeArrows()
+	{
+		Game.Fresh();
+		Input.joystickNames = new[] { "Game pad" };
+		menus m = Levels.Menus();
+		m.Config.Store = 5;
+		Game.Frames(2);
+		Game.Pad(KeyCode.DownArrow);
+		Game.Pad(KeyCode.DownArrow);
+		Game.Pad(KeyCode.JoystickButton0);
+		Game.Pad(KeyCode.DownArrow);
+		Game.Pad(KeyCode.LeftArrow);
+		Assert.Equal(2, m.focus_index);
+		Game.Pad(KeyCode.UpArrow);
+		Assert.Equal(0, m.focus_index);
+		Game.Pad(KeyCode.LeftArrow);
+		Assert.Equal(6, m.ControlMode);
+	}
+
+	[Fact]
 	public void AHeldDirectionMovesTheFocusOnce()
 	{
 		menus m = WithPad();

@@ -213,20 +213,20 @@ public partial class menus : MonoBehaviour {
 		for(int i=1; i<350; i++) {
 			if(Input.GetKeyUp((KeyCode)i) && i!=27) return i;
 		}
-		if(Input.GetAxis("Horizontal")-axis_init[0] < -0.5f) return -2;
-		else if(Input.GetAxis("Horizontal")-axis_init[0] > 0.5f) return -1;
-		else if(Input.GetAxis("Vertical")-axis_init[1] < -0.5f) return -4;
-		else if(Input.GetAxis("Vertical")-axis_init[1] > 0.5f) return -3;
-		else if(Input.GetAxis("Axis3")-axis_init[2] < -0.5f) return -6;
-		else if(Input.GetAxis("Axis3")-axis_init[2] > 0.5f) return -5;
-		else if(Input.GetAxis("Axis4")-axis_init[3] < -0.5f) return -8;
-		else if(Input.GetAxis("Axis4")-axis_init[3] > 0.5f) return -7;
-		else if(Input.GetAxis("Axis5")-axis_init[4] < -0.5f) return -10;
-		else if(Input.GetAxis("Axis5")-axis_init[4] > 0.5f) return -9;
-		else if(Input.GetAxis("Axis6")-axis_init[5] < -0.5f) return -12;
-		else if(Input.GetAxis("Axis6")-axis_init[5] > 0.5f) return -11;
-		else if(Input.GetAxis("Axis7")-axis_init[6] < -0.5f) return -14;
-		else if(Input.GetAxis("Axis7")-axis_init[6] > 0.5f) return -13;
+		if(Input.GetAxis("Horizontal")-axis_init[0] < -0.5f) return -1;
+		else if(Input.GetAxis("Horizontal")-axis_init[0] > 0.5f) return -2;
+		else if(Input.GetAxis("Vertical")-axis_init[1] < -0.5f) return -3;
+		else if(Input.GetAxis("Vertical")-axis_init[1] > 0.5f) return -4;
+		else if(Input.GetAxis("Axis3")-axis_init[2] < -0.5f) return -5;
+		else if(Input.GetAxis("Axis3")-axis_init[2] > 0.5f) return -6;
+		else if(Input.GetAxis("Axis4")-axis_init[3] < -0.5f) return -7;
+		else if(Input.GetAxis("Axis4")-axis_init[3] > 0.5f) return -8;
+		else if(Input.GetAxis("Axis5")-axis_init[4] < -0.5f) return -9;
+		else if(Input.GetAxis("Axis5")-axis_init[4] > 0.5f) return -10;
+		else if(Input.GetAxis("Axis6")-axis_init[5] < -0.5f) return -11;
+		else if(Input.GetAxis("Axis6")-axis_init[5] > 0.5f) return -12;
+		else if(Input.GetAxis("Axis7")-axis_init[6] < -0.5f) return -13;
+		else if(Input.GetAxis("Axis7")-axis_init[6] > 0.5f) return -14;
 		else if(Input.GetAxis("Axis12") > 0.5f) return -24;
 		else if(Input.GetAxis("Axis13") > 0.5f) return -26;
 		return 0;

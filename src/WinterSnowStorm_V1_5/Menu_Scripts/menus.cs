@@ -1007,7 +1007,8 @@ public partial class menus : MonoBehaviour {
 				options_buttA[1].transform.localScale=new Vector3 (.396f,.165f,1);
 				if(B == 1){
 					menu_sound.Play();
-					focus_index = 1;
+					if(Config.Store == 5) focus_index = 0;
+					else focus_index = 1;
 				}else if(B == 4){
 					menu_sound.Play();
 					focus_index = 3;
