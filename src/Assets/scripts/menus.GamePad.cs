@@ -95,9 +95,7 @@ public partial class menus : MonoBehaviour {
 				}else if(B == 5 && focus_index == 3){
 					menu_sound.Play();
 					ShowButts(main_butt,false);
-					float posy=-.8f;
-					Vector3 yyy;
-					credits_butt[1].position = yyy= new Vector3(credits_butt[1].position.x,posy,credits_butt[1].position.z);
+					credits_butt[1].position = new Vector3(credits_butt[1].position.x,-.8f,credits_butt[1].position.z);
 					ShowButts(credits_butt,true);
 					menu_id = 5;
                     
@@ -229,12 +227,8 @@ public partial class menus : MonoBehaviour {
 			if(focus_index == 0){
 				if(B == 5) if(ChallengeLevel > ChallengePassed[ChallengeCup]){
 					neg_sound.Play();
-					float aaa=0.18f;
-					Vector3 bbb;
-					challenge_butt[8].localScale = bbb= new Vector3 (aaa,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
-					float ccc=0.29f;
-					Vector3 ddd;
-					challenge_butt[8].localScale = ddd= new Vector3 (challenge_butt[8].localScale.x,ccc,challenge_butt[8].localScale.z);
+					challenge_butt[8].localScale = new Vector3 (0.18f,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
+					challenge_butt[8].localScale = new Vector3 (challenge_butt[8].localScale.x,0.29f,challenge_butt[8].localScale.z);
 				}else{
 					menu_sound.Play();
 					focus_index = 2;
@@ -302,12 +296,8 @@ public partial class menus : MonoBehaviour {
 			}else if(focus_index == 2){
 				if(B == 5)if(ChallengeLevel>  ChallengePassed[ChallengeCup]){
 					neg_sound.Play();
-					float eee=0.18f;
-					Vector3 fff;
-					challenge_butt[8].localScale = fff= new Vector3 (eee,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
-					float ggg=0.29f;
-					Vector3 hhh;
-					challenge_butt[8].localScale = hhh= new Vector3 (challenge_butt[8].localScale.x,ggg,challenge_butt[8].localScale.z);
+					challenge_butt[8].localScale = new Vector3 (0.18f,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
+					challenge_butt[8].localScale = new Vector3 (challenge_butt[8].localScale.x,0.29f,challenge_butt[8].localScale.z);
 				}else{
 					menu_sound.Play();
 					SetLevel(challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel]);
@@ -354,12 +344,8 @@ public partial class menus : MonoBehaviour {
 		}else if(menu_id == 11){
 			if(focus_index == 0) if(B == 5) if(!isCarUnlocked(carId)){
 				neg_sound.Play();
-				float fff=0.18f;
-				Vector3 ggg;
-				challenge_butt[8].localScale = ggg= new Vector3 (fff,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
-				float hhh=0.29f;
-				Vector3 iii;
-				challenge_butt[8].localScale = iii= new Vector3 (challenge_butt[8].localScale.x,hhh,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (0.18f,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (challenge_butt[8].localScale.x,0.29f,challenge_butt[8].localScale.z);
 				ShowButts(unlock_butt,true);
 				menu_id = 14;
 			}else{
@@ -440,12 +426,8 @@ public partial class menus : MonoBehaviour {
 				car_butt[2].transform.localScale=new Vector3 (.36f,.15f,1);
 			}else if(focus_index == 2)if(B == 5) if(!isCarUnlocked(carId)){
 				neg_sound.Play();
-				float jjj=0.18f;
-				Vector3 kkk;
-				challenge_butt[8].localScale = kkk= new Vector3 (jjj,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
-				float lll=0.29f;
-				Vector3 mmm;
-				challenge_butt[8].localScale = mmm= new Vector3 (challenge_butt[8].localScale.x,lll,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (0.18f,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (challenge_butt[8].localScale.x,0.29f,challenge_butt[8].localScale.z);
 				ShowButts(unlock_butt,true);
 				menu_id = 14;
 			}else{
@@ -483,12 +465,8 @@ public partial class menus : MonoBehaviour {
 		}else if(menu_id == 12){
 			if(focus_index == 0)if(B == 5) if(!isTrackUnlocked(track_id)){
 				neg_sound.Play();
-				float nnn=0.18f;
-				Vector3 ooo;
-				challenge_butt[8].localScale = ooo= new Vector3 (nnn,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
-				float ppp=0.29f;
-				Vector3 qqq;
-				challenge_butt[8].localScale = qqq= new Vector3 (challenge_butt[8].localScale.x,ppp,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (0.18f,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (challenge_butt[8].localScale.x,0.29f,challenge_butt[8].localScale.z);
 				ShowButts(unlock_butt,true);
 				menu_id = 15;
 			}else{
@@ -540,12 +518,8 @@ public partial class menus : MonoBehaviour {
 				
 			}else if(focus_index == 2)if(B == 5) if(!isTrackUnlocked(track_id)){
 				neg_sound.Play();
-				float rrr=0.18f;
-				Vector3 sss;
-				challenge_butt[8].localScale = sss= new Vector3 (rrr,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
-				float ttt=0.29f;
-				Vector3 uuu;
-				challenge_butt[8].localScale = uuu= new Vector3 (challenge_butt[8].localScale.x,ttt,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (0.18f,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (challenge_butt[8].localScale.x,0.29f,challenge_butt[8].localScale.z);
 				ShowButts(unlock_butt,true);
 				menu_id = 15;
 				
@@ -574,12 +548,8 @@ public partial class menus : MonoBehaviour {
 				track_butt[3].transform.localScale=new Vector3 (.36f,.15f,1);
 			}else if(focus_index == 3) if(B == 5)if(!isTrackUnlocked(track_id)){
 				neg_sound.Play();
-				float vvv=0.18f;
-				Vector3 www;
-				challenge_butt[8].localScale = www= new Vector3 (vvv,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
-				float xxx=0.29f;
-				Vector3 yyy;
-				challenge_butt[8].localScale = yyy= new Vector3 (challenge_butt[8].localScale.x,xxx,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (0.18f,challenge_butt[8].localScale.y,challenge_butt[8].localScale.z);
+				challenge_butt[8].localScale = new Vector3 (challenge_butt[8].localScale.x,0.29f,challenge_butt[8].localScale.z);
 				ShowButts(unlock_butt,true);
 				menu_id = 15;
 			}else{
@@ -926,9 +896,7 @@ public partial class menus : MonoBehaviour {
 						focus_index = 1;
 					}else if(ControlMode == 0){
 						menu_sound.Play();
-						float eee = tilt_butt[1].position.x - .26f+Control_tiltSen*.52f;
-						Vector3 fff;
-						tilt_butt[2].position = fff = new Vector3(eee,tilt_butt[2].position.y,tilt_butt[2].position.z);
+						tilt_butt[2].position = new Vector3(tilt_butt[1].position.x - .26f+Control_tiltSen*.52f,tilt_butt[2].position.y,tilt_butt[2].position.z);
 						ShowButts(options_buttA,false);
 						ShowButts(tilt_butt,true);
 						menu_id = 36;
@@ -1154,18 +1122,14 @@ public partial class menus : MonoBehaviour {
 				if(B == 3){
 					volume_sfx-=.05f;
 					if(volume_sfx <0) volume_sfx=0;
-					float ggg = options_buttC[2].position.x - .26f+volume_sfx*.52f;
-					Vector3 hhh;
-					options_buttC[3].position = hhh=new Vector3(ggg,options_buttC[3].position.y,options_buttC[3].position.z);
+					options_buttC[3].position = new Vector3(options_buttC[2].position.x - .26f+volume_sfx*.52f,options_buttC[3].position.y,options_buttC[3].position.z);
 					menu_sound.volume=volume_sfx;
 					neg_sound.volume=volume_sfx;
 					stamp_sound.volume=volume_sfx;
 				}else if(B == 4){
 					volume_sfx+=.05f;
 					if(volume_sfx >1) volume_sfx=1;
-					float jjj = options_buttC[2].position.x - .26f+volume_sfx*.52f;
-					Vector3 kkk;
-					options_buttC[3].position = kkk=new Vector3(jjj,options_buttC[3].position.y,options_buttC[3].position.z);
+					options_buttC[3].position = new Vector3(options_buttC[2].position.x - .26f+volume_sfx*.52f,options_buttC[3].position.y,options_buttC[3].position.z);
 					menu_sound.volume=volume_sfx;
 					neg_sound.volume=volume_sfx;
 					stamp_sound.volume=volume_sfx;
@@ -1188,16 +1152,12 @@ public partial class menus : MonoBehaviour {
 				if(B == 3){
 					volume_music-=.05f;
 					if(volume_music <0) volume_music=0;
-					float lll = options_buttC[2].position.x - .26f+volume_music*.52f;
-					Vector3 mmm;
-					options_buttC[4].position = mmm= new Vector3(lll,options_buttC[4].position.y,options_buttC[4].position.z);
+					options_buttC[4].position = new Vector3(options_buttC[2].position.x - .26f+volume_music*.52f,options_buttC[4].position.y,options_buttC[4].position.z);
 					menu_music.volume=volume_music;
 				}else if(B == 4){
 					volume_music+=.05f;
 					if(volume_music >1) volume_music=1;
-					float nnn = options_buttC[2].position.x - .26f+volume_music*.52f;
-					Vector3 ooo;
-					options_buttC[4].position = ooo= new Vector3(nnn,options_buttC[4].position.y,options_buttC[4].position.z);
+					options_buttC[4].position = new Vector3(options_buttC[2].position.x - .26f+volume_music*.52f,options_buttC[4].position.y,options_buttC[4].position.z);
 					menu_music.volume=volume_music;
 				}else if(B == 1){
 					menu_sound.Play();
@@ -1366,15 +1326,11 @@ public partial class menus : MonoBehaviour {
 				if(B == 3){
 					Control_tiltSen-=.05f;
 					if(Control_tiltSen <0) Control_tiltSen=0;
-					float ttt = tilt_butt[1].position.x - .26f+Control_tiltSen*.52f;
-					Vector3 uuu;
-					tilt_butt[2].position = uuu= new Vector3(ttt,tilt_butt[2].position.y,tilt_butt[2].position.z);
+					tilt_butt[2].position = new Vector3(tilt_butt[1].position.x - .26f+Control_tiltSen*.52f,tilt_butt[2].position.y,tilt_butt[2].position.z);
 				}else if(B == 4){
 					Control_tiltSen+=.05f;
 					if(Control_tiltSen >1) Control_tiltSen=1;
-					float vvv = tilt_butt[1].position.x - .26f+Control_tiltSen*.52f;
-					Vector3 www;
-					tilt_butt[2].position = www= new Vector3(vvv,tilt_butt[2].position.y,tilt_butt[2].position.z);
+					tilt_butt[2].position = new Vector3(tilt_butt[1].position.x - .26f+Control_tiltSen*.52f,tilt_butt[2].position.y,tilt_butt[2].position.z);
 
 				}else if(B == 2){
 					menu_sound.Play();
@@ -1441,9 +1397,7 @@ public partial class menus : MonoBehaviour {
 			if(B == 5 || B == 6){
 				menu_sound.Play();
 				ShowButts(credits_butt,false);
-				float hhh=-.8f;
-				Vector3 iii;
-					credits_butt[1].position = iii= new Vector3(credits_butt[1].position.x,hhh,credits_butt[1].position.z);
+				credits_butt[1].position = new Vector3(credits_butt[1].position.x,-.8f,credits_butt[1].position.z);
 				ShowButts(main_butt,true);
 				menu_id = 0;
 			}else{
