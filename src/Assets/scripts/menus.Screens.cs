@@ -39,7 +39,7 @@ public partial class menus : MonoBehaviour
         {
             if (menu_id == 5)
             {
-                GUI.Label(new Rect((float) (Screen.width - 40), (float) (Screen.height - 20), (float) 40, (float) 20), Config.bundleVersion);
+                GUI.Label(new Rect(Screen.width - 40, Screen.height - 20, 40, 20), Config.bundleVersion);
             }
             else
             {
@@ -69,7 +69,7 @@ public partial class menus : MonoBehaviour
                 }
                 if (menu_id == 100)
                 {
-                    GUI.DrawTexture(new Rect((float) 0, (float) 0, (float) Screen.width, (float) Screen.height), fadeTexture);
+                    GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeTexture);
                 }
                 else
                 {
@@ -107,7 +107,7 @@ public partial class menus : MonoBehaviour
 
     public virtual void InstanCar(int CarIndex)
     {
-        mycar = (Car) UnityEngine.Object.Instantiate(Cars[CarIndex], Vector3.zero, Quaternion.identity);
+        mycar = Instantiate(Cars[CarIndex], Vector3.zero, Quaternion.identity);
         mycar.transform.Rotate(Vector3.up * 140, Space.World);
         mycar.Enabled = false;
         Rigidbody rb = (Rigidbody) mycar.GetComponent(typeof(Rigidbody));
@@ -118,48 +118,34 @@ public partial class menus : MonoBehaviour
 
     public virtual Rect ButtRect(Transform butt)
     {
-        Rect butt_rect = new Rect();
-        butt_rect.Set(Screen.width * (butt.localPosition.x - 0.5f * butt.localScale.x * butt.localEulerAngles.x), Screen.height * (butt.localPosition.y - 0.5f * butt.localScale.y * butt.localEulerAngles.y), Screen.width * butt.localScale.x * butt.localEulerAngles.x, Screen.height * butt.localScale.y * butt.localEulerAngles.y);
-        return butt_rect;
+        return new Rect(Screen.width * (butt.localPosition.x - 0.5f * butt.localScale.x * butt.localEulerAngles.x), Screen.height * (butt.localPosition.y - 0.5f * butt.localScale.y * butt.localEulerAngles.y), Screen.width * butt.localScale.x * butt.localEulerAngles.x, Screen.height * butt.localScale.y * butt.localEulerAngles.y);
     }
 
     public virtual void ShowButts(Transform[] butt_arr, bool show)
     {
-        GUITexture texture = null;
-        GUIText textField = null;
-        Transform butt;
+        foreach (Transform butt in butt_arr)
         {
-            Transform[] butts = butt_arr;
-            for (int i = 0, count = butts.Length; i < count; i += 1)
+            GUITexture texture = (GUITexture) butt.GetComponent(typeof(GUITexture));
+            if (texture != null)
             {
-                butt = butts[i];
-                texture = (GUITexture) butt.GetComponent(typeof(GUITexture));
-                if (texture != (null))
-                {
-                    texture.enabled = show;
-                }
-                textField = (GUIText) butt.GetComponent(typeof(GUIText));
-                if (textField != (null))
-                {
-                    textField.enabled = show;
-                }
+                texture.enabled = show;
+            }
+            GUIText textField = (GUIText) butt.GetComponent(typeof(GUIText));
+            if (textField != null)
+            {
+                textField.enabled = show;
             }
         }
     }
 
     public virtual void ButtRatio(Transform[] butt_arr)
     {
-        Transform butt;
+        foreach (Transform butt in butt_arr)
         {
-            Transform[] butts = butt_arr;
-            for (int i = 0, count = butts.Length; i < count; i += 1)
-            {
-                butt = butts[i];
-                float ratio = butt.localScale.x / butt.localScale.y;
-                Vector3 tempLocalScale0 = butt.localScale;
-                tempLocalScale0.z = ratio;
-                butt.localScale = tempLocalScale0;
-            }
+            float ratio = butt.localScale.x / butt.localScale.y;
+            Vector3 scale = butt.localScale;
+            scale.z = ratio;
+            butt.localScale = scale;
         }
     }
 
@@ -168,9 +154,9 @@ public partial class menus : MonoBehaviour
         foreach (Transform butt in butt_arr)
         {
             float scrn_ratio = (butt.localScale.x / (butt.localScale.z)) * ratio / 800 * 480;
-            Vector3 tempLocalScale1 = butt.localScale;
-            tempLocalScale1.y = scrn_ratio;
-            butt.localScale = tempLocalScale1;
+            Vector3 scale = butt.localScale;
+            scale.y = scrn_ratio;
+            butt.localScale = scale;
         }
     }
 
@@ -202,9 +188,9 @@ public partial class menus : MonoBehaviour
         PlayerPrefs.SetInt("Car Count", level.CarCount);
         for (int i = 0; i < level.CarCount; i++)
         {
-            PlayerPrefs.SetInt(System.Convert.ToString("Car ID") + i, level.car_id[i]);
-            PlayerPrefs.SetFloat(System.Convert.ToString("Car Speed") + i, level.car_speed[i]);
-            PlayerPrefs.SetInt(System.Convert.ToString("Car Grid") + i, level.car_grid[i]);
+            PlayerPrefs.SetInt("Car ID" + i, level.car_id[i]);
+            PlayerPrefs.SetFloat("Car Speed" + i, level.car_speed[i]);
+            PlayerPrefs.SetInt("Car Grid" + i, level.car_grid[i]);
         }
         PlayerPrefs.SetFloat("Attack Time", level.attack_time);
     }
@@ -215,21 +201,20 @@ public partial class menus : MonoBehaviour
         ShowButts(main_butt, false);
         ShowButts(car_butt, true);
         dot_arr = new Transform[Cars.Length];
-        i = 0;
-        for (; i < Cars.Length; i++)
+        for (i = 0; i < Cars.Length; i++)
         {
-            dot_arr[i] = (Transform) UnityEngine.Object.Instantiate(select_dot, new Vector3(0.5f - 0.025f * (Cars.Length - 1) + i * 0.05f, 0.19f, 0), Quaternion.identity);
+            dot_arr[i] = Instantiate(select_dot, new Vector3(0.5f - 0.025f * (Cars.Length - 1) + i * 0.05f, 0.19f, 0), Quaternion.identity);
         }
-        ((GUITexture) ((Transform) dot_arr[carId]).GetComponent(typeof(GUITexture))).texture = dot_tex[1];
+        ((GUITexture) dot_arr[carId].GetComponent(typeof(GUITexture))).texture = dot_tex[1];
         this.transform.localEulerAngles = new Vector3(6, 0, 0);
         this.transform.camera.fieldOfView = 32;
         if (!isCarUnlocked(carId))
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = true;
         }
         else
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = false;
         }
         menu_id = 11;
     }
@@ -237,103 +222,102 @@ public partial class menus : MonoBehaviour
     public virtual void GoTracks()
     {
         int i;
-        ((GUITexture) ((Transform) track_butt[6]).GetComponent(typeof(GUITexture))).texture = Tracks_menu[track_id];
+        ((GUITexture) track_butt[6].GetComponent(typeof(GUITexture))).texture = Tracks_menu[track_id];
         ShowButts(car_butt, false);
         ShowButts(track_butt, true);
-        UnityEngine.Object.Destroy(((Car) mycar).gameObject);
+        Destroy(mycar.gameObject);
         for (i = 0; i < dot_arr.Length; i++)
         {
-            UnityEngine.Object.Destroy(((Transform) dot_arr[i]).gameObject);
+            Destroy(dot_arr[i].gameObject);
         }
         dot_arr = new Transform[Tracks_menu.Length];
-        i = 0;
-        for (; i < Tracks_menu.Length; i++)
+        for (i = 0; i < Tracks_menu.Length; i++)
         {
-            dot_arr[i] = (Transform) UnityEngine.Object.Instantiate(select_dot, new Vector3(0.5f - 0.025f * (Tracks_menu.Length - 1) + i * 0.05f, 0.19f, 0), Quaternion.identity);
+            dot_arr[i] = Instantiate(select_dot, new Vector3(0.5f - 0.025f * (Tracks_menu.Length - 1) + i * 0.05f, 0.19f, 0), Quaternion.identity);
         }
-        ((GUITexture) ((Transform) dot_arr[track_id]).GetComponent(typeof(GUITexture))).texture = dot_tex[1];
+        ((GUITexture) dot_arr[track_id].GetComponent(typeof(GUITexture))).texture = dot_tex[1];
         if (!isTrackUnlocked(track_id))
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = true;
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = string.Empty;
-            ((GUITexture) ((Transform) track_butt[6]).GetComponent(typeof(GUITexture))).texture = Tracks_menu_dark;
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = string.Empty;
+            ((GUITexture) track_butt[6].GetComponent(typeof(GUITexture))).texture = Tracks_menu_dark;
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = false;
         }
         else
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = false;
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = GameLaps.ToString();
-            ((GUITexture) ((Transform) track_butt[6]).GetComponent(typeof(GUITexture))).texture = Tracks_menu[track_id];
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = GameLaps.ToString();
+            ((GUITexture) track_butt[6].GetComponent(typeof(GUITexture))).texture = Tracks_menu[track_id];
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = true;
         }
         menu_id = 12;
     }
 
     public virtual void TracksLeft()
     {
-        ((GUITexture) ((Transform) dot_arr[track_id]).GetComponent(typeof(GUITexture))).texture = dot_tex[0];
+        ((GUITexture) dot_arr[track_id].GetComponent(typeof(GUITexture))).texture = dot_tex[0];
         track_id = CircleIndex(track_id - 1, Tracks_menu.Length);
-        ((GUITexture) ((Transform) dot_arr[track_id]).GetComponent(typeof(GUITexture))).texture = dot_tex[1];
+        ((GUITexture) dot_arr[track_id].GetComponent(typeof(GUITexture))).texture = dot_tex[1];
         if (!isTrackUnlocked(track_id))
         {
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = string.Empty;
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = string.Empty;
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = false;
         }
         else
         {
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = GameLaps.ToString();
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = GameLaps.ToString();
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = true;
         }
-        track_inst = (Transform) UnityEngine.Object.Instantiate(track_butt[6], new Vector3(-0.3f, 0.51f, 0), Quaternion.identity);
+        track_inst = Instantiate(track_butt[6], new Vector3(-0.3f, 0.51f, 0), Quaternion.identity);
         slide_count = 10;
         menu_id = 16;
         if (!isTrackUnlocked(track_id))
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = true;
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = string.Empty;
-            ((GUITexture) ((Transform) track_inst).GetComponent(typeof(GUITexture))).texture = Tracks_menu_dark;
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = string.Empty;
+            ((GUITexture) track_inst.GetComponent(typeof(GUITexture))).texture = Tracks_menu_dark;
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = false;
         }
         else
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = false;
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = GameLaps.ToString();
-            ((GUITexture) ((Transform) track_inst).GetComponent(typeof(GUITexture))).texture = Tracks_menu[track_id];
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = GameLaps.ToString();
+            ((GUITexture) track_inst.GetComponent(typeof(GUITexture))).texture = Tracks_menu[track_id];
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = true;
         }
     }
 
     public virtual void TracksRight()
     {
-        ((GUITexture) ((Transform) dot_arr[track_id]).GetComponent(typeof(GUITexture))).texture = dot_tex[0];
+        ((GUITexture) dot_arr[track_id].GetComponent(typeof(GUITexture))).texture = dot_tex[0];
         track_id = CircleIndex(track_id + 1, Tracks_menu.Length);
-        ((GUITexture) ((Transform) dot_arr[track_id]).GetComponent(typeof(GUITexture))).texture = dot_tex[1];
+        ((GUITexture) dot_arr[track_id].GetComponent(typeof(GUITexture))).texture = dot_tex[1];
         if (!isTrackUnlocked(track_id))
         {
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = string.Empty;
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = string.Empty;
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = false;
         }
         else
         {
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = GameLaps.ToString();
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = GameLaps.ToString();
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = true;
         }
-        track_inst = (Transform) UnityEngine.Object.Instantiate(track_butt[6], new Vector3(1.3f, 0.51f, 0), Quaternion.identity);
+        track_inst = Instantiate(track_butt[6], new Vector3(1.3f, 0.51f, 0), Quaternion.identity);
         slide_count = 10;
         menu_id = 17;
         if (!isTrackUnlocked(track_id))
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = true;
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = string.Empty;
-            ((GUITexture) ((Transform) track_inst).GetComponent(typeof(GUITexture))).texture = Tracks_menu_dark;
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = string.Empty;
+            ((GUITexture) track_inst.GetComponent(typeof(GUITexture))).texture = Tracks_menu_dark;
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = false;
         }
         else
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = false;
-            ((GUIText) ((Transform) track_butt[7]).GetComponent(typeof(GUIText))).text = GameLaps.ToString();
-            ((GUITexture) ((Transform) track_inst).GetComponent(typeof(GUITexture))).texture = Tracks_menu[track_id];
-            ((GUITexture) ((Transform) track_butt[9]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUIText) track_butt[7].GetComponent(typeof(GUIText))).text = GameLaps.ToString();
+            ((GUITexture) track_inst.GetComponent(typeof(GUITexture))).texture = Tracks_menu[track_id];
+            ((GUITexture) track_butt[9].GetComponent(typeof(GUITexture))).enabled = true;
         }
     }
 
@@ -344,8 +328,7 @@ public partial class menus : MonoBehaviour
         single_level.track_id = track_id;
         single_level.GameLaps = GameLaps;
         single_level.CarCount = CarCount;
-        i = 0;
-        for (; i < CarCount; i++)
+        for (i = 0; i < CarCount; i++)
         {
             if (i == 0)
             {
@@ -363,7 +346,7 @@ public partial class menus : MonoBehaviour
         PlayerPrefs.SetInt("Replay", 0);
         PlayerPrefs.SetInt("ChallengeLevel", -1);
         PlayerPrefs.SetInt("ChallengeCup", 0);
-        GoogleAnalytics.LogScreen(System.Convert.ToString(System.Convert.ToString("Single_" + carId) + "_") + track_id);
+        GoogleAnalytics.LogScreen("Single_" + carId + "_" + track_id);
         Application.LoadLevel(2);
         menu_id = 100;
     }
@@ -375,23 +358,22 @@ public partial class menus : MonoBehaviour
         ShowButts(car_butt, true);
         for (i = 0; i < dot_arr.Length; i++)
         {
-            UnityEngine.Object.Destroy(((Transform) dot_arr[i]).gameObject);
+            Destroy(dot_arr[i].gameObject);
         }
         dot_arr = new Transform[Cars.Length];
-        i = 0;
-        for (; i < Cars.Length; i++)
+        for (i = 0; i < Cars.Length; i++)
         {
-            dot_arr[i] = (Transform) UnityEngine.Object.Instantiate(select_dot, new Vector3(0.5f - 0.025f * (Cars.Length - 1) + i * 0.05f, 0.19f, 0), Quaternion.identity);
+            dot_arr[i] = Instantiate(select_dot, new Vector3(0.5f - 0.025f * (Cars.Length - 1) + i * 0.05f, 0.19f, 0), Quaternion.identity);
         }
-        ((GUITexture) ((Transform) dot_arr[carId]).GetComponent(typeof(GUITexture))).texture = dot_tex[1];
+        ((GUITexture) dot_arr[carId].GetComponent(typeof(GUITexture))).texture = dot_tex[1];
         InstanCar(carId);
         if (!isCarUnlocked(carId))
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = true;
         }
         else
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = false;
         }
         menu_id = 11;
     }
@@ -399,7 +381,7 @@ public partial class menus : MonoBehaviour
     public virtual void GoChallenge()
     {
         int i;
-        ((GUITexture) ((Transform) challenge_butt[0]).GetComponent(typeof(GUITexture))).texture = challenge_menu[ChallengeCup + 1];
+        ((GUITexture) challenge_butt[0].GetComponent(typeof(GUITexture))).texture = challenge_menu[ChallengeCup + 1];
         ChallengeLevel = ChallengePassed[ChallengeCup];
         if (ChallengeLevel > challengelist.All_Challenges[ChallengeCup].levels.Length - 1)
         {
@@ -407,43 +389,42 @@ public partial class menus : MonoBehaviour
         }
         ShowButts(main_butt, false);
         ShowButts(challenge_butt, true);
-        if (mycar != (null))
+        if (mycar != null)
         {
-            UnityEngine.Object.Destroy(((Car) mycar).gameObject);
+            Destroy(mycar.gameObject);
         }
         dot_arr = new Transform[challengelist.All_Challenges[ChallengeCup].levels.Length];
         float dist = 0.96f / challengelist.All_Challenges[ChallengeCup].levels.Length;
-        i = 0;
-        for (; i < challengelist.All_Challenges[ChallengeCup].levels.Length; i++)
+        for (i = 0; i < challengelist.All_Challenges[ChallengeCup].levels.Length; i++)
         {
-            dot_arr[i] = (Transform) UnityEngine.Object.Instantiate(select_dot, new Vector3(0.5f - 0.5f * dist * (challengelist.All_Challenges[ChallengeCup].levels.Length - 1) + i * dist, 0.175f, 0), Quaternion.identity);
+            dot_arr[i] = Instantiate(select_dot, new Vector3(0.5f - 0.5f * dist * (challengelist.All_Challenges[ChallengeCup].levels.Length - 1) + i * dist, 0.175f, 0), Quaternion.identity);
             if (i < ChallengePassed[ChallengeCup])
             {
-                ((GUITexture) ((Transform) dot_arr[i]).GetComponent(typeof(GUITexture))).texture = dot_tex[2];
+                ((GUITexture) dot_arr[i].GetComponent(typeof(GUITexture))).texture = dot_tex[2];
             }
         }
-        ((GUITexture) ((Transform) dot_arr[ChallengeLevel]).GetComponent(typeof(GUITexture))).texture = dot_tex[1];
-        ((GUIText) ((Transform) challenge_butt[3]).GetComponent(typeof(GUIText))).text = System.Convert.ToString((ChallengeLevel + 1) + "/") + challengelist.All_Challenges[ChallengeCup].levels.Length;
-        ((GUITexture) ((Transform) challenge_butt[6]).GetComponent(typeof(GUITexture))).texture = Tracks_menu[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].track_id];
-        ((GUITexture) ((Transform) challenge_butt[7]).GetComponent(typeof(GUITexture))).texture = Cars_menu[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].car_id[0]];
-        ((GUIText) ((Transform) challenge_butt[9]).GetComponent(typeof(GUIText))).text = challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].GameLaps.ToString();
-        ((GUITexture) ((Transform) challenge_butt[10]).GetComponent(typeof(GUITexture))).texture = race_type[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].game_type];
-        ((GUIText) ((Transform) challenge_butt[11]).GetComponent(typeof(GUIText))).text = (ChallengePassed[ChallengeCup] * 100 / challengelist.All_Challenges[ChallengeCup].levels.Length).ToString();
+        ((GUITexture) dot_arr[ChallengeLevel].GetComponent(typeof(GUITexture))).texture = dot_tex[1];
+        ((GUIText) challenge_butt[3].GetComponent(typeof(GUIText))).text = (ChallengeLevel + 1) + "/" + challengelist.All_Challenges[ChallengeCup].levels.Length;
+        ((GUITexture) challenge_butt[6].GetComponent(typeof(GUITexture))).texture = Tracks_menu[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].track_id];
+        ((GUITexture) challenge_butt[7].GetComponent(typeof(GUITexture))).texture = Cars_menu[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].car_id[0]];
+        ((GUIText) challenge_butt[9].GetComponent(typeof(GUIText))).text = challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].GameLaps.ToString();
+        ((GUITexture) challenge_butt[10].GetComponent(typeof(GUITexture))).texture = race_type[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].game_type];
+        ((GUIText) challenge_butt[11].GetComponent(typeof(GUIText))).text = (ChallengePassed[ChallengeCup] * 100 / challengelist.All_Challenges[ChallengeCup].levels.Length).ToString();
         if (ChallengeLevel < ChallengePassed[ChallengeCup])
         {
-            ((GUITexture) ((Transform) challenge_butt[13]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUITexture) challenge_butt[13].GetComponent(typeof(GUITexture))).enabled = true;
         }
         else
         {
-            ((GUITexture) ((Transform) challenge_butt[13]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUITexture) challenge_butt[13].GetComponent(typeof(GUITexture))).enabled = false;
         }
         if (ChallengeLevel > ChallengePassed[ChallengeCup])
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = true;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = true;
         }
         else
         {
-            ((GUITexture) ((Transform) challenge_butt[8]).GetComponent(typeof(GUITexture))).enabled = false;
+            ((GUITexture) challenge_butt[8].GetComponent(typeof(GUITexture))).enabled = false;
         }
         menu_id = 2;
     }
