@@ -62,7 +62,7 @@ namespace UnityEngine {
 	public enum KeyCode {
 		Return = 13, Escape = 27,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		JoystickButton0 = 330, JoystickButton1 = 331,
+		JoystickButton0 = 330, JoystickButton1 = 331, JoystickButton2 = 332, JoystickButton3 = 333,
 		Joystick1Button4 = 354, Joystick1Button5 = 355, Joystick1Button6 = 356, Joystick1Button7 = 357,
 		Joystick1Button13 = 363, Joystick1Button14 = 364,
 	}

@@ -109,15 +109,13 @@ public partial class menus : MonoBehaviour {
 		options_buttA[5].GetComponent<GUITexture>().texture = control_menu[ControlMode];
 		options_buttA[6].GetComponent<GUITexture>().texture = control_tex[ControlMode];
 
-		float tempX = options_buttC[2].position.x - 0.26f + volume_sfx*0.52f;
-		Vector3 temp = options_buttC[3].position;
-		temp.x = tempX;
-		options_buttC[3].position = temp;
+		Vector3 v = options_buttC[3].position;
+		v.x = options_buttC[2].position.x - 0.26f + volume_sfx*0.52f;
+		options_buttC[3].position = v;
 
-		float temp_music = options_buttC[2].position.x - 0.26f + volume_music*0.52f;
-		Vector3 temp_s = options_buttC[4].position;
-		temp_s.x = temp_music;
-		options_buttC[4].position = temp_s;
+		v = options_buttC[4].position;
+		v.x = options_buttC[2].position.x - 0.26f + volume_music*0.52f;
+		options_buttC[4].position = v;
 
 		options_buttC[5].GetComponent<GUITexture>().texture = check_tex[IGM];
 		options_buttC[6].GetComponent<GUITexture>().texture = check_tex[RPM];
@@ -137,9 +135,9 @@ public partial class menus : MonoBehaviour {
 
 		Destroy(mycar.gameObject);
 		dot_arr = new Transform[challengelist.All_Challenges[ChallengeCup].levels.Length];
-		float temp = 0.96f/challengelist.All_Challenges[ChallengeCup].levels.Length;
+		float dist = 0.96f/challengelist.All_Challenges[ChallengeCup].levels.Length;
 		for(int i=0;i<challengelist.All_Challenges[ChallengeCup].levels.Length;i++){
-		dot_arr[i] = Instantiate(select_dot, new Vector3(0.5f - (0.5f*temp*(challengelist.All_Challenges[ChallengeCup].levels.Length-1)) + (i*temp), 0.175f, 0), Quaternion.identity);
+		dot_arr[i] = Instantiate(select_dot, new Vector3(0.5f - (0.5f*dist*(challengelist.All_Challenges[ChallengeCup].levels.Length-1)) + (i*dist), 0.175f, 0), Quaternion.identity);
 			if(i<ChallengePassed[ChallengeCup]) dot_arr[i].GetComponent<GUITexture>().texture = dot_tex[2];
 		}
 		dot_arr[ChallengeLevel].GetComponent<GUITexture>().texture = dot_tex[1];
@@ -211,7 +209,7 @@ public partial class menus : MonoBehaviour {
 	
 	public virtual int GetControl () {
 		for(int i=1; i<350; i++) {
-			if(Input.GetKeyUp((KeyCode)i) && i!=27) return i;
+			if(Input.GetKeyUp((KeyCode)i) && i!=(int)KeyCode.Escape) return i;
 		}
 		if(Input.GetAxis("Horizontal")-axis_init[0] < -0.5f) return -1;
 		else if(Input.GetAxis("Horizontal")-axis_init[0] > 0.5f) return -2;

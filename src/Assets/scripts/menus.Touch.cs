@@ -29,7 +29,7 @@ public virtual void Update()
 		ShowButts(car_butt,true);
 		dot_arr = new Transform[Cars.Length];
 		for(i=0;i<Cars.Length;i++)
-		dot_arr[i] = (Transform)Instantiate(select_dot,new Vector3(0.5f-0.025f*(Cars.Length-1)+i*0.05f,0.19f,0),Quaternion.identity);
+		dot_arr[i] = Instantiate(select_dot,new Vector3(0.5f-0.025f*(Cars.Length-1)+i*0.05f,0.19f,0),Quaternion.identity);
 		dot_arr[carId].GetComponent<GUITexture>().texture = dot_tex[1];
 		transform.localEulerAngles = new Vector3(6,0,0);
 		transform.camera.fieldOfView = 32;
@@ -259,7 +259,7 @@ public virtual void Update()
 	}
 	
 	
-	track_inst = (Transform)Instantiate(track_butt[6],new Vector3(-0.3f,0.51f,0),Quaternion.identity);
+	track_inst = Instantiate(track_butt[6],new Vector3(-0.3f,0.51f,0),Quaternion.identity);
 	track_inst.GetComponent<GUITexture>().texture = Tracks_menu[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].track_id];
 	slide_count = 10;
 	
@@ -319,7 +319,7 @@ public virtual void Update()
 	challenge_butt[14].GetComponent<GUITexture>().enabled = true;
 	}
 	
-	track_inst = (Transform)Instantiate(track_butt[6],new Vector3(1.3f,0.51f,0),Quaternion.identity);
+	track_inst = Instantiate(track_butt[6],new Vector3(1.3f,0.51f,0),Quaternion.identity);
 	track_inst.GetComponent<GUITexture>().texture = Tracks_menu[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].track_id];
 	slide_count = 10;
 	
@@ -400,7 +400,7 @@ public virtual void Update()
 		Destroy(dot_arr[i].gameObject);
 	dot_arr = new Transform[Tracks_menu.Length];
 	for(i=0;i<Tracks_menu.Length;i++)
-		dot_arr[i] = (Transform)Instantiate(select_dot,new Vector3(0.5f-0.025f*(Tracks_menu.Length-1)+i*0.05f,0.19f,0),Quaternion.identity);
+		dot_arr[i] = Instantiate(select_dot,new Vector3(0.5f-0.025f*(Tracks_menu.Length-1)+i*0.05f,0.19f,0),Quaternion.identity);
 	dot_arr[track_id].GetComponent<GUITexture>().texture = dot_tex[1];
 	if(!isTrackUnlocked(track_id))
 	{
@@ -467,7 +467,7 @@ public virtual void Update()
 		Destroy(dot_arr[i].gameObject);
 	dot_arr = new Transform[Cars.Length];
 	for(i=0;i<Cars.Length;i++)
-		dot_arr[i] = (Transform)Instantiate(select_dot,new Vector3(0.5f-0.025f*(Cars.Length-1)+i*0.05f,0.19f,0),Quaternion.identity);
+		dot_arr[i] = Instantiate(select_dot,new Vector3(0.5f-0.025f*(Cars.Length-1)+i*0.05f,0.19f,0),Quaternion.identity);
 	dot_arr[carId].GetComponent<GUITexture>().texture = dot_tex[1];
 	InstanCar(carId);
 	
@@ -557,7 +557,7 @@ public virtual void Update()
 	track_butt[9].GetComponent<GUITexture>().enabled = true;
 	}
 	
-	track_inst = (Transform)Instantiate(track_butt[6],new Vector3(-0.3f,0.51f,0),Quaternion.identity);
+	track_inst = Instantiate(track_butt[6],new Vector3(-0.3f,0.51f,0),Quaternion.identity);
 	slide_count = 10;
 	menu_id = 16;
 	
@@ -598,7 +598,7 @@ public virtual void Update()
 	track_butt[9].GetComponent<GUITexture>().enabled = true;
 	}
 	
-	track_inst = (Transform)Instantiate(track_butt[6],new Vector3(1.3f,0.51f,0),Quaternion.identity);
+	track_inst = Instantiate(track_butt[6],new Vector3(1.3f,0.51f,0),Quaternion.identity);
 	slide_count = 10;
 	
 	menu_id = 17;
@@ -900,7 +900,7 @@ public virtual void Update()
 	if(ChallengeLevel < ChallengePassed[ChallengeCup]) challenge_butt[13].GetComponent<GUITexture>().enabled = true;
 	else challenge_butt[13].GetComponent<GUITexture>().enabled = false;
 	
-	track_inst = (Transform)Instantiate(track_butt[6],new Vector3(1.3f,0.51f,0),Quaternion.identity);
+	track_inst = Instantiate(track_butt[6],new Vector3(1.3f,0.51f,0),Quaternion.identity);
 	track_inst.GetComponent<GUITexture>().texture = Tracks_menu[challengelist.All_Challenges[ChallengeCup].levels[ChallengeLevel].track_id];
 	}
 	

@@ -89,11 +89,11 @@ public partial class menus : MonoBehaviour {
 	// key mapping
 	private int Control_steerL= -1;
 	private int Control_steerR= -2;
-	private int Control_acc= 330;
-	private int Control_brake= 331;
-	private int Control_camera= 333;
-	private int Control_reset= 332;
-	private int Control_pause= 13;
+	private int Control_acc= (int)KeyCode.JoystickButton0;
+	private int Control_brake= (int)KeyCode.JoystickButton1;
+	private int Control_camera= (int)KeyCode.JoystickButton3;
+	private int Control_reset= (int)KeyCode.JoystickButton2;
+	private int Control_pause= (int)KeyCode.Return;
 	private int Control_index= 0;
 	
 	// tilt control
@@ -138,37 +138,31 @@ public partial class menus : MonoBehaviour {
 		QualitySettings.anisotropicFiltering = AnisotropicFiltering.Enable;
 		axis_init =  new float[7];
 		ChallengePassed =  new int[2];
-		float screenspeed = (1f * Screen.width) / Screen.height;
+		float screen_ratio = (1f * Screen.width) / Screen.height;
 		// change the w and h
-		float temp = 0.125f * main_butt[6].localScale.x * screenspeed;
-		Vector3 temp3 = main_butt[6].localScale;
-		temp3.y = temp;
-		main_butt[6].localScale = temp3;
+		Vector3 scale = main_butt[6].localScale;
+		scale.y = 0.125f * scale.x * screen_ratio;
+		main_butt[6].localScale = scale;
 		
-		float temp2 = 0.5f * challenge_butt[6].localScale.x * screenspeed;
-		Vector3 temp4 = challenge_butt[6].localScale;
-		temp4.y = temp2;
-		challenge_butt[6].localScale = temp4;
+		scale = challenge_butt[6].localScale;
+		scale.y = 0.5f * scale.x * screen_ratio;
+		challenge_butt[6].localScale = scale;
 		
-		float temp5 = 0.5f * options_buttB[2].localScale.x * screenspeed;
-		Vector3 temp6 = options_buttB[2].localScale;
-		temp6.y = temp5;
-		options_buttB[2].localScale = temp6;
+		scale = options_buttB[2].localScale;
+		scale.y = 0.5f * scale.x * screen_ratio;
+		options_buttB[2].localScale = scale;
 		
-		float temp7 = 0.5f * options_buttA[5].localScale.x * screenspeed;
-		Vector3 temp8 = options_buttA[5].localScale;
-		temp8.y = temp7;
-		options_buttA[5].localScale = temp8;
+		scale = options_buttA[5].localScale;
+		scale.y = 0.5f * scale.x * screen_ratio;
+		options_buttA[5].localScale = scale;
 		
-		float temp9 = challengeRoot_butt[2].localScale.x * screenspeed;
-		Vector3 temp11 = challengeRoot_butt[2].localScale;
-		temp11.y = temp9;
-		challengeRoot_butt[2].localScale = temp11;
+		scale = challengeRoot_butt[2].localScale;
+		scale.y = scale.x * screen_ratio;
+		challengeRoot_butt[2].localScale = scale;
 		
-		float temp10 = challengeRoot_butt[3].localScale.x * screenspeed;
-		Vector3 temp12 = challengeRoot_butt[3].localScale;
-		temp12.y = temp10;
-		challengeRoot_butt[3].localScale = temp12;
+		scale = challengeRoot_butt[3].localScale;
+		scale.y = scale.x * screen_ratio;
+		challengeRoot_butt[3].localScale = scale;
 	}
 	
 	public void Start() {
@@ -242,8 +236,7 @@ public partial class menus : MonoBehaviour {
 			Social.localUser.Authenticate(SaveAuthState);
 		}
 		else {
-			int temp = PlayerPrefs.GetInt("Authenticated");
-			if(temp == 1 && Social.localUser.authenticated) UpdateAchievement();
+			if(PlayerPrefs.GetInt("Authenticated") == 1 && Social.localUser.authenticated) UpdateAchievement();
 		}
 		
 		if(Config.isLite) GoogleAds.ShowAdmob();
