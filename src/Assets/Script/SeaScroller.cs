@@ -12,10 +12,10 @@ public class SeaScroller : UnityEngine.MonoBehaviour {
 
 	public void FixedUpdate() {
 		offset1 += 0.033f * scrollSpeed1;
-		if (!(offset1 <= 1))
+		if (offset1 > 1)
 			offset1 -= 1;
 		offset2 += 0.033f * scrollSpeed2;
-		if (!(offset2 <= 1))
+		if (offset2 > 1)
 			offset2 -= 1;
 		renderer.material.mainTextureOffset = new UnityEngine.Vector2(0f, offset1);
 		renderer.material.SetTextureOffset("_Detail", new UnityEngine.Vector2(0f, offset2));

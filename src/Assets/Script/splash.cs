@@ -12,11 +12,10 @@ public class splash : UnityEngine.MonoBehaviour {
 
 	public void Awake() {
 		UnityEngine.Screen.sleepTimeout = -1;
-		float w = (1f * UnityEngine.Screen.width) / UnityEngine.Screen.height;
-		float e = (0.5f * ScaledTransform.localScale.x) * w;
-		UnityEngine.Vector3 t = ScaledTransform.localScale;
-		t.y = e;
-		ScaledTransform.localScale = t;
+		float screen_ratio = (1f * UnityEngine.Screen.width) / UnityEngine.Screen.height;
+		UnityEngine.Vector3 scale = ScaledTransform.localScale;
+		scale.y = (0.5f * scale.x) * screen_ratio;
+		ScaledTransform.localScale = scale;
 		PRSettings.Store = Store;
 		PRSettings.bundleID = bundleID[Store];
 		PRSettings.appName = appName[Store];
@@ -29,10 +28,9 @@ public class splash : UnityEngine.MonoBehaviour {
 	public void Start() {
 		GooglePlayGames.PlayGamesPlatform.Activate();
 		if (UnityEngine.PlayerPrefs.HasKey("Authenticated")) {
-			int r = UnityEngine.PlayerPrefs.GetInt("Authenticated");
-			if (r == 1 && !UnityEngine.Social.localUser.authenticated)
-				UnityEngine.Social.localUser.Authenticate(new System.Action<bool>((bool success) => {
-				}));
+			if (UnityEngine.PlayerPrefs.GetInt("Authenticated") == 1 && !UnityEngine.Social.localUser.authenticated)
+				UnityEngine.Social.localUser.Authenticate((bool success) => {
+				});
 		}
 		GoogleAnalytics.LogScreen("Splash");
 	}

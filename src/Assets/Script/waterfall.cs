@@ -7,7 +7,7 @@ public class waterfall : UnityEngine.MonoBehaviour {
 
 	public void FixedUpdate() {
 		offset += 0.033f * scrollSpeed;
-		if (!(offset <= 1))
+		if (offset > 1)
 			offset -= 1;
 		renderer.material.mainTextureOffset = new UnityEngine.Vector2(0f, offset);
 	}

@@ -317,7 +317,7 @@ public class Car : MonoBehaviour
 // End off peice of code		
 	
 		//Adding the wheel component
-		WheelCollider			wheel_col		= (WheelCollider)wheel.AddComponent(typeof(WheelCollider)) as WheelCollider;
+		WheelCollider			wheel_col		= (WheelCollider)wheel.AddComponent(typeof(WheelCollider));
 		
 		//adds suspension range.
 		wheel_col.suspensionDistance = suspensionRange;
@@ -444,16 +444,14 @@ public class Car : MonoBehaviour
 			{
 				if (myWheel.steerWheel)
 				{
-					float acceleration = suspensionSpringFront * 2.5f;
 					JointSpring jsret = myWheel.collider.suspensionSpring;
-					jsret.spring = acceleration;
+					jsret.spring = suspensionSpringFront * 2.5f;
 					myWheel.collider.suspensionSpring = jsret;
 				}
 				else
 				{
-					float acceleration = suspensionSpringRear * 2.5f;
 					JointSpring jsret = myWheel.collider.suspensionSpring;
-					jsret.spring = acceleration;
+					jsret.spring = suspensionSpringRear * 2.5f;
 					myWheel.collider.suspensionSpring = jsret;
 				}				
 			}
@@ -461,16 +459,14 @@ public class Car : MonoBehaviour
 			{
 				if (myWheel.steerWheel)
 				{
-					float acceleration = suspensionSpringFront;
 					JointSpring jsret = myWheel.collider.suspensionSpring;
-					jsret.spring = acceleration;
+					jsret.spring = suspensionSpringFront;
 					myWheel.collider.suspensionSpring = jsret;
 				}
 				else
 				{
-					float acceleration = suspensionSpringRear;
 					JointSpring jsret = myWheel.collider.suspensionSpring;
-					jsret.spring = acceleration;
+					jsret.spring = suspensionSpringRear;
 					myWheel.collider.suspensionSpring = jsret;
 				}				
 			}
