@@ -101,7 +101,7 @@ public partial class menus : MonoBehaviour {
 		ShowButts(options_buttA, true);
 		Destroy(mycar.gameObject);
 		options_buttA[0].GetComponent<GUITexture>().texture = option_menu[0];
-		options_buttA[2].GetComponent<GUITexture>().texture = camera_menu[CameraMode];
+		options_buttB[2].GetComponent<GUITexture>().texture = camera_menu[CameraMode];
 		if(ControlMode==1) options_buttA[7].GetComponent<GUITexture>().texture = check_tex[1];
 		else options_buttA[7].GetComponent<GUITexture>().texture = check_tex[ControlAuto];
 		options_buttA[8].GetComponent<GUITexture>().texture = check_tex[ControlHide];
