@@ -30,7 +30,7 @@ static class Program
 			if (w.Length == 0) continue;
 			Console.WriteLine("> " + line.Trim());
 			try { Command(w); }
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine("usage: frames N | click X Y | drag X1 Y X2 | key NAME | pad up|down|left|right|a|b | throttle V | steer V | handbrake 0|1 | stop 0|1"); }
+			catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException || e is ArgumentException) { Console.WriteLine("usage: frames N | click X Y | drag X1 Y X2 | key NAME | pad up|down|left|right|a|b | throttle V | steer V | handbrake 0|1 | stop 0|1"); }
 			if (!Show()) return;	// the game quit
 		}
 	}
